@@ -1,0 +1,34 @@
+using System;
+using System.Net.Mail;
+
+namespace MailToPath
+{
+    [global::Microsoft.VisualBasic.CompilerServices.StandardModuleAttribute()]
+    internal sealed class mail
+    {
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining | global::System.Runtime.CompilerServices.MethodImplOptions.NoOptimization)]
+        public static string sendMail(string LogMessage, string ErrorString)
+        {
+            string retVal = "";
+            DateTime ct = DateTime.Now;
+            try
+            {
+                //MAIL CONFIGURATION
+                string fromMail = My.MyProject.Computer.Name.ToString() + "-" + My.MyProject.Application.Info.AssemblyName.ToString() + "@company.example";
+                string toMail = "Mail";
+                string mailSubject = My.MyProject.Application.Info.AssemblyName + ":" + ErrorString;
+                string mailBody = LogMessage;
+
+                MailMessage mailMessage = new MailMessage(fromMail, toMail, mailSubject, mailBody);
+                SmtpClient smtp = new SmtpClient("mail.company.example");
+                smtp.Send(mailMessage);
+            }
+            catch (Exception ex)
+            {
+                log.writeLog(ex.Message.ToString(), "[ERROR]");
+            }
+
+            return retVal;
+        }
+    }
+}
