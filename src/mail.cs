@@ -15,12 +15,12 @@ namespace MailToPath
             {
                 //MAIL CONFIGURATION
                 string fromMail = My.MyProject.Computer.Name.ToString() + "-" + My.MyProject.Application.Info.AssemblyName.ToString() + "@company.example";
-                string toMail = "Mail";
+                string toMail = main.owneMailAddress;
                 string mailSubject = My.MyProject.Application.Info.AssemblyName + ":" + ErrorString;
                 string mailBody = LogMessage;
 
                 MailMessage mailMessage = new MailMessage(fromMail, toMail, mailSubject, mailBody);
-                SmtpClient smtp = new SmtpClient("mail.company.example");
+                SmtpClient smtp = new SmtpClient();
                 smtp.Send(mailMessage);
             }
             catch (Exception ex)

@@ -10,6 +10,8 @@ namespace MailToPath
     [global::Microsoft.VisualBasic.CompilerServices.StandardModuleAttribute()]
     internal sealed class main
     {
+        internal static string owneMailAddress;
+
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining | global::System.Runtime.CompilerServices.MethodImplOptions.NoOptimization)]
         [STAThread]
         public static void Main()
@@ -51,7 +53,7 @@ namespace MailToPath
             XDocument xml_Doc_config;
             xml_Doc_config = XDocument.Load(My.MyProject.Application.Info.DirectoryPath + "\\conf\\config.xml");
             string OutputPath = My.InternalXmlHelper.GetValue(xml_Doc_config.Elements(XML_RootElementName).Elements(XML_ChildOutputPath));
-            string owneMailAddress = My.InternalXmlHelper.GetValue(xml_Doc_config.Elements(XML_RootElementName).Elements(XML_ChildNotificationMail));
+            owneMailAddress = My.InternalXmlHelper.GetValue(xml_Doc_config.Elements(XML_RootElementName).Elements(XML_ChildNotificationMail));
             string MoveFoldername = My.InternalXmlHelper.GetValue(xml_Doc_config.Elements(XML_RootElementName).Elements(XML_ChildFoldername));
             string FileType1 = My.InternalXmlHelper.GetValue(xml_Doc_config.Elements(XML_RootElementName).Elements(XML_ChildFileType1));
             string Filetype2 = My.InternalXmlHelper.GetValue(xml_Doc_config.Elements(XML_RootElementName).Elements(XML_ChildFileType2));
@@ -209,6 +211,7 @@ namespace MailToPath
             catch (System.Exception ex)
             {
                 log.writeLog(ex.Message.ToString(), "ERROR");
+                mail.sendMail(ex.Message.ToString(), "ERROR");
                 log.writeLog("###################################################E N D###################################################", "[INFO]");
             }
         }
