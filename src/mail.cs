@@ -19,9 +19,11 @@ namespace MailToPath
                 string mailSubject = My.MyProject.Application.Info.AssemblyName + ":" + ErrorString;
                 string mailBody = LogMessage;
 
-                MailMessage mailMessage = new MailMessage(fromMail, toMail, mailSubject, mailBody);
-                SmtpClient smtp = new SmtpClient();
-                smtp.Send(mailMessage);
+                using (MailMessage mailMessage = new MailMessage(fromMail, toMail, mailSubject, mailBody))
+                using (SmtpClient smtp = new SmtpClient())
+                {
+                    smtp.Send(mailMessage);
+                }
             }
             catch (Exception ex)
             {

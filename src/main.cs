@@ -116,7 +116,7 @@ namespace MailToPath
                         if (objMailItem is Microsoft.Office.Interop.Outlook.MailItem)
                         {
                             log.writeLog("Item Type=MAIL", "[INFO]");
-                            log.writeLog("Sender Mail Address=" + objMailItem.SenderEmailAddress.ToString(), "[INFO]");
+                            log.writeLog("Sender Mail Address=" + objMailItem.SenderEmailAddress?.ToString(), "[INFO]");
 
                             log.writeLog("Received Date/Time=" + objMailItem.ReceivedTime, "[INFO]");
                             if (objMailItem.UnRead == true)
@@ -138,7 +138,7 @@ namespace MailToPath
                                             log.writeLog("Attachment Count=" + objMailItem.Attachments.Count, "[INFO]");
 
                                             Console.WriteLine("ITEM-NUMBER:" + i);
-                                            Console.WriteLine("SENDER:" + objMailItem.SenderEmailAddress.ToString());
+                                            Console.WriteLine("SENDER:" + objMailItem.SenderEmailAddress?.ToString());
                                             Console.WriteLine("WHITELIST MAIL-ADDRESS/NAME:" + ChildRootElement.Value.ToString());
                                             Console.WriteLine("RECEIVE_DATE/TIME:" + objMailItem.ReceivedTime);
                                             Console.WriteLine("ATTACHMENT-COUNT:" + objMailItem.Attachments.Count);
@@ -169,6 +169,10 @@ namespace MailToPath
                                                 if (Filetype2.ToString() == "nothing")
                                                 {
                                                     log.writeLog("FileType2 is not defined", "[INFO]");
+                                                    if (attachmentCount > objMailItem.Attachments.Count - a)
+                                                    {
+                                                        attachmentCount -= 1;
+                                                    }
                                                 }
                                                 else
                                                 {
@@ -180,7 +184,7 @@ namespace MailToPath
                                                         Console.WriteLine("WRITE_TO_PATH-" + a + ":" + CurrentDateTime + "_" + i + "_" + AttachmentFileName(objMailItem.Attachments[a].FileName));
                                                         log.writeLog("Write to Path-" + a + ":" + OutputPath + "\\" + CurrentDateTime + "_" + i + "_" + AttachmentFileName(objMailItem.Attachments[a].FileName), "[INFO]");
                                                     }
-                                                    else if (attachmentCount > 0)
+                                                    else if (attachmentCount > objMailItem.Attachments.Count - a)
                                                     {
                                                         attachmentCount -= 1;
                                                     }

@@ -34,9 +34,9 @@ public class MailToPathTests : IDisposable
 
     public void Dispose() => Directory.Delete(root, true);
 
-    void WriteConfig(string outputPath) =>
+    void WriteConfig(string outputPath, string fileType2 = "csv") =>
         new XElement("config", new XElement("OutputPath", outputPath), new XElement("NotificationMail", "admin@company.example"),
-            new XElement("MoveFolderName", "Processed"), new XElement("FileType1", "pdf"), new XElement("FileType2", "csv"))
+            new XElement("MoveFolderName", "Processed"), new XElement("FileType1", "pdf"), new XElement("FileType2", fileType2))
             .Save(Path.Combine(App, "conf", "config.xml"));
 
     void AddMail(string name, string address, string sender, bool unread, params string[] attachments)
@@ -88,7 +88,7 @@ public class MailToPathTests : IDisposable
         AddMail("3", "stranger@other.example", "Stranger", true, "offer.pdf");
         AddMail("4", "orders@company.example", "Orders", false, "old.pdf");
 
-        Run();
+        var output = Run();
 
         var exported = Names(Export);
         Assert.All(exported, name => Assert.Matches(@"^\d{8}_\d{6}_\d_", name));
@@ -96,7 +96,20 @@ public class MailToPathTests : IDisposable
         Assert.Equal("scan.pdf", File.ReadAllText(Path.Combine(Export, exported[2])));
         Assert.Equal(new[] { "1", "2" }, Names(Path.Combine(Inbox, "Processed")));
         Assert.Equal(new[] { "3", "4", "Processed" }, Names(Inbox));
+        Assert.Equal(2, Regex.Matches(output, "MoveToFolder:Processed").Count);
         Assert.Matches(@"S T A R T[\s\S]*Write to Path[\s\S]*E N D", Log());
+    }
+
+    [Fact]
+    public void MovesAMailWhoseOtherAttachmentHasNoTypeWhenFileType2IsNotDefined()
+    {
+        WriteConfig(Export, "nothing");
+        AddMail("1", "orders@company.example", "Orders", true, "invoice.pdf", "logo.png");
+
+        Run();
+
+        Assert.Single(Names(Export));
+        Assert.Equal(new[] { "1" }, Names(Path.Combine(Inbox, "Processed")));
     }
 
     [Fact]
