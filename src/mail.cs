@@ -10,7 +10,6 @@ namespace MailToPath
         public static string sendMail(string LogMessage, string ErrorString)
         {
             string retVal = "";
-            DateTime ct = DateTime.Now;
             try
             {
                 //MAIL CONFIGURATION
